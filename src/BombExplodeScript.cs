@@ -1,0 +1,36 @@
+using System.Collections;
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+
+public class BombExplodeScript : MonoBehaviour {
+	public ParticleSystem explosionParticle;
+
+	/// <summary>
+	/// The tag is compared, not the name, despite the variable name.
+	/// </summary>
+	void OnTriggerEnter(Collider col){
+
+		string colName = col.GetComponent<Collider>().tag;
+		if(colName=="bombCollider"){
+			// The prefab field is overwritten with the clone, so later hits clone that clone
+			// instead of the prefab.
+			explosionParticle= Instantiate(explosionParticle, transform.position,Quaternion.identity);
+			GetComponent<AudioSource>().Play();
+			explosionParticle.Play();
+
+			GameObject parentObj = col.transform.root.gameObject;
+			StartCoroutine(DeactiveTruck(parentObj));
+		}
+    }
+
+    private IEnumerator DeactiveTruck(GameObject parentObj)
+    {
+        // The delay lets the explosion start before the whole truck hierarchy is hidden and
+        // failure is flagged.
+        yield return new WaitForSeconds(0.3f);
+        parentObj.SetActive(false);
+        Debug.Log("游戏结束---");
+        GlobalVariable.levelFailed = true;
+    }
+}

@@ -23,7 +23,11 @@ public static class Host
     {
         Run("scene " + (args.Length > 0 ? args[0] : "0"));
         string line;
-        while (!Engine.quit && (line = Console.ReadLine()) != null) Run(line);
+        while (!Engine.quit && (line = Console.ReadLine()) != null)
+        {
+            try { Run(line); }
+            catch (Exception e) { Console.WriteLine("Error: " + e.Message); }
+        }
     }
 
     /// <summary>Runs one command, as typed.</summary>

@@ -84,7 +84,8 @@ public static class Host
     public static GameObject Find(string name)
     {
         var named = Engine.AllObjects().Where(go => go.name == name);
-        return named.FirstOrDefault(go => go.activeInHierarchy) ?? named.First();
+        return named.FirstOrDefault(go => go.activeInHierarchy) ?? named.FirstOrDefault()
+            ?? throw new ArgumentException("no object named " + name);
     }
 
     /// <summary>A frame, and one more when it loaded a scene, so that the new scene starts.</summary>

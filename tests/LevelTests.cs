@@ -98,8 +98,10 @@ public class LevelTests : GameTest
         Assert.Equal(62, PlayerPrefs.GetInt("Cash"));
         Run("wait 2");
         Assert.True(Shown("GameOver"));
-        Assert.False(Shown("LevelFailed") || Shown("gameOverBtns"));
-        Run("wait 2");
+        Assert.False(Shown("LevelFailed"));
+        Run("wait 1.5");
+        Assert.False(Shown("gameOverBtns"));
+        Run("wait 0.6");
         Assert.True(Shown("gameOverBtns") && Shown("watchAdsRespawn"));
     }
 
@@ -204,7 +206,7 @@ public class LevelTests : GameTest
         car.transform.position = new Vector3(0, 0, 300);
         Run("trigger bomb collider", "wait 2.5", "key Space");
         Assert.True(Shown("environment") && Shown("HUD"));
-        Assert.False(Shown("GameOver") || GlobalVariable.levelFailed);
+        Assert.False(Shown("GameOver") || GlobalVariable.levelFailed || GlobalVariable.isHandBrake);
         Assert.Equal(0f, car.transform.position.z);
     }
 

@@ -4,14 +4,14 @@ using Xunit;
 /// <summary>Jobs 9-20: a level (scene 3).</summary>
 public class LevelTests : GameTest
 {
-    string Complete()
+    void Complete()
     {
-        return Run("trigger cp1 car1", "trigger cp2 car1", "trigger cp3 car1");
+        Run("trigger cp1 car1", "trigger cp2 car1", "trigger cp3 car1");
     }
 
-    string Fail()
+    void Fail()
     {
-        return Run("hit crate Terrain");
+        Run("hit crate Terrain");
     }
 
     [Fact]

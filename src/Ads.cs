@@ -88,6 +88,7 @@ public class Ads : MonoBehaviour {
     public void ShowBanners() {
         // Only this handle is stopped by RemoverBanner; the loop started in Start is stopped only
         // in OnDestroy.
+        if (coroutine_show_banner != null) StopCoroutine(coroutine_show_banner);
         coroutine_show_banner = StartCoroutine(ShowBannerLoop());
     }
     /// <summary>

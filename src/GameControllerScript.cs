@@ -112,8 +112,7 @@ public class GameControllerScript : MonoBehaviour {
 			levelFail.SetActive(true);
 			gameGui.SetActive(false);
             GlobalVariable.isHandBrake = true;
-            // saveCash runs for each fail, completion and pause, so the same gameCash can be added
-            // to the saved total more than once in one run.
+            // saveCash runs for each fail, completion and pause; it adds only the cash not saved yet.
             saveCash();
 
             StartCoroutine(ShowGameOverPanel());
@@ -171,11 +170,14 @@ public class GameControllerScript : MonoBehaviour {
         gameOverBtns.SetActive(true);
     }
 
+    private int savedCash;
+
     private void saveCash()
     {
-        var cash = PlayerPrefs.GetInt("Cash", 0) + GlobalVariable.gameCash;
-        // Float cash is truncated to int when saved, so fractional earnings are dropped.
-        PlayerPrefs.SetInt("Cash", (int)cash); 
+        // Whole cash earned since the last save is added; the fraction waits in gameCash.
+        var cash = PlayerPrefs.GetInt("Cash", 0) + (int)GlobalVariable.gameCash - savedCash;
+        savedCash = (int)GlobalVariable.gameCash;
+        PlayerPrefs.SetInt("Cash", cash); 
     }
 	
 	string setTimeFormate(int time){
@@ -231,6 +233,8 @@ public class GameControllerScript : MonoBehaviour {
         if (!gameGui.activeSelf) gameGui.SetActive(true);
         if (!environment.activeSelf) environment.SetActive(true);
         gameFiled_2.SetActive(false);
+        // A run that failed on time gets the level's time again.
+        if (remainTime <= 0) remainTime = GlobalVariable.levelTime;
 
         GetComponent<AudioSource>().Play();
 
@@ -238,9 +242,8 @@ public class GameControllerScript : MonoBehaviour {
         int i = 0;
         foreach (Transform child in cars.transform)
         {
-            // The respawn always targets the owned Truck index, even when a trial truck was
-            // active.
-            if (i == PlayerPrefs.GetInt("Truck", 0))
+            // The respawn targets the truck setCar made active, the trial one included.
+            if (child.gameObject == GlobalVariable.fellowCam)
             {
                 child.GetComponent<CarController>().CarRespawn();
             }

@@ -64,7 +64,7 @@ public class GiftUI : BasePanel, IPointerDownHandler
         {
             tips.text = tipsContent;
             tips.color = Color.black;
-            tips.DOColor(new Color(255, 255, 255, 0), time);
+            tips.DOColor(new Color(1, 1, 1, 0), time);
 
             // The tip rises 200 units and fades over 2.5 seconds; on completion the panel closes
             // unless close is false, as with the empty-input tip.

@@ -43,12 +43,10 @@ public class MyUnityTools : MonoBehaviour
     /// <param name="startCallBack">时候直接回调</param>
     public void AddOnTimeCallBackLoop(string eventId, float time, Action action, bool startCallBack = false)
     {
-        // The coroutine starts even when the id is already taken. Only the first coroutine stored
-        // per id can be stopped through RemoveOnTimeCallBack.
-        Coroutine co = StartCoroutine(OnTimeFinishCallBackLoop(time, action, startCallBack));
+        // A repeated id is refused, so each running loop can be stopped through RemoveOnTimeCallBack.
         if (!timerEventDic.ContainsKey(eventId))
         {
-            timerEventDic.Add(eventId, co);
+            timerEventDic.Add(eventId, StartCoroutine(OnTimeFinishCallBackLoop(time, action, startCallBack)));
         }
         else
         {

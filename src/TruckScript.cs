@@ -383,8 +383,8 @@ public class TruckScript : MonoBehaviour
         {
             PlayerPrefs.SetInt("StartGameWithoutBomb", 1);
             Ads.ins.Event("destorybomb_ad","观看广告关闭地雷");
+            StartGame();
         });
-        StartGame();
     }
     //吃雷播放关卡
     public void StartGameWithoutAds()
@@ -569,7 +569,7 @@ public class TruckScript : MonoBehaviour
                 }
                 else
                 {
-                    qiangHuaTxt.gameObject.SetActive(false);
+                    qiangHuaTxt.gameObject.SetActive(true);
                     qiangHuaTxt.text = "强化已经达到最大值！";
                     // The stat is maxed, so confirming only closes the panel.
                     number = -1;
@@ -584,7 +584,7 @@ public class TruckScript : MonoBehaviour
                 }
                 else
                 {
-                    qiangHuaTxt.gameObject.SetActive(false);
+                    qiangHuaTxt.gameObject.SetActive(true);
                     qiangHuaTxt.text = "强化已经达到最大值！";
                     number = -1;
                 }
@@ -597,7 +597,7 @@ public class TruckScript : MonoBehaviour
                 }
                 else
                 {
-                    qiangHuaTxt.gameObject.SetActive(false);
+                    qiangHuaTxt.gameObject.SetActive(true);
                     qiangHuaTxt.text = "强化已经达到最大值！";
                     number = -1;
                 }

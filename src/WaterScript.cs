@@ -10,6 +10,8 @@ public class WaterScript : MonoBehaviour
 
     private float mass;
     bool runOnce;
+    // Colliders inside the water; the effect ends when the last one leaves.
+    int inside;
 
     // Use this for initialization
     void Start()
@@ -20,8 +22,9 @@ public class WaterScript : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
 
+        inside++;
         // runOnce stops further colliders entering from replaying the effect and sound. Exit
-        // clears it.
+        // clears it once the last collider has left.
         if (!runOnce)
         {
             GlobalVariable.inWater = true;
@@ -37,6 +40,7 @@ public class WaterScript : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
+        if (--inside > 0) return;
         GlobalVariable.inWater = false;
 
         GlobalVariable.fellowCam.transform.GetChild(2).gameObject.SetActive(false);

@@ -56,6 +56,9 @@ public class LevelTests : GameTest
         Assert.False(Shown("LevelFailed"));
         Run("wait 1.1");
         Assert.True(Shown("LevelFailed"));
+        Run("wait 4", "click GameControllerScript.WatchAdsRespawnCar", "wait 0.5");
+        Assert.False(GlobalVariable.levelFailed || Shown("LevelFailed"));
+        Assert.Equal("01:59", TextOf("timeText"));
     }
 
     [Fact]
@@ -141,7 +144,7 @@ public class LevelTests : GameTest
     [Fact]
     public void WaterBarrierAndRootReactToWhatEnters()
     {
-        Run("scene 3", "trigger water car1");
+        Run("scene 3", "trigger water car1", "trigger water collider", "leave water collider");
         Assert.True(Shown("inWater") && GlobalVariable.inWater);
         Run("leave water car1");
         Assert.False(Shown("inWater") || GlobalVariable.inWater);
@@ -173,6 +176,8 @@ public class LevelTests : GameTest
         Assert.Equal(1f, AudioListener.volume);
         Run("wait 1");
         Assert.NotEqual(time, TextOf("timeText"));
+        Run("click GameControllerScript.pauseBtnScript");
+        Assert.Equal(29, PlayerPrefs.GetInt("Cash"));
     }
 
     [Fact]
@@ -198,11 +203,14 @@ public class LevelTests : GameTest
         Assert.True(Shown("MenuScript"));
     }
 
-    [Fact]
-    public void SpaceRespawnsTheTruckAfterAMine()
+    [Theory]
+    [InlineData(0, "car1")]
+    [InlineData(1, "car2")]
+    public void SpaceRespawnsTheTruckAfterAMine(int trial, string truck)
     {
+        PlayerPrefs.SetInt("TryUseOnce", trial);
         Run("scene 3");
-        var car = Find("car1");
+        var car = Find(truck);
         car.transform.position = new Vector3(0, 0, 300);
         Run("trigger bomb collider", "wait 2.5", "key Space");
         Assert.True(Shown("environment") && Shown("HUD"));

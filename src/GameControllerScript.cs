@@ -239,7 +239,6 @@ public class GameControllerScript : MonoBehaviour {
         GetComponent<AudioSource>().Play();
 
         GameObject cars = level.transform.GetChild(0).gameObject;
-        int i = 0;
         foreach (Transform child in cars.transform)
         {
             // The respawn targets the truck setCar made active, the trial one included.
@@ -247,7 +246,6 @@ public class GameControllerScript : MonoBehaviour {
             {
                 child.GetComponent<CarController>().CarRespawn();
             }
-            i++;
         }
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1-8: the garage (scene 1).</summary>
+/// <summary>The garage (scene 1).</summary>
 public class GarageTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9-20: a level (scene 3).</summary>
+/// <summary>A level (scene 3).</summary>
 public class LevelTests : GameTest
 {
     void Complete()

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 21-23: the menu's gift code and reward tip (scene 0), and scene 2.</summary>
+/// <summary>The menu's gift code and reward tip (scene 0), and scene 2.</summary>
 public class MenuTests : GameTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using TJ.DevKit;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 24-27: panels, the Ads wrapper, timers and Singleton.</summary>
+/// <summary>Panels, the Ads wrapper, timers and Singleton.</summary>
 public class PartsTests : GameTest
 {
     [Fact]

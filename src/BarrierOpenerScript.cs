@@ -18,7 +18,7 @@ public class BarrierOpenerScript : MonoBehaviour {
 
 		// Only the object named "collider" raises the barrier; this matches the name
 		// DestinationScript checks.
-		string colName = col.GetComponent<Collider>().name;
+		string colName = col.name;
 		if(colName.Equals("collider"))
 		{
 			animBarrier.Play();

@@ -6,13 +6,10 @@ using UnityEngine;
 public class BombExplodeScript : MonoBehaviour {
 	public ParticleSystem explosionParticle;
 
-	/// <summary>
-	/// The tag is compared, not the name, despite the variable name.
-	/// </summary>
 	void OnTriggerEnter(Collider col){
 
-		string colName = col.GetComponent<Collider>().tag;
-		if(colName=="bombCollider"){
+		string colTag = col.tag;
+		if(colTag=="bombCollider"){
 			// The prefab field is overwritten with the clone, so later hits clone that clone
 			// instead of the prefab.
 			explosionParticle= Instantiate(explosionParticle, transform.position,Quaternion.identity);
